@@ -1,0 +1,21 @@
+using System;
+using Plugin.LogEventSinks;
+using Serilog;
+using Serilog.Configuration;
+using Serilog.Events;
+
+namespace Plugin.Extensions
+{
+	public static class LoggerSinkConfigurationExtensions
+	{
+		/// <summary>
+		/// A null formatProvider renders messages with the current culture.
+		/// </summary>
+		public static LoggerConfiguration IikoSink(
+			this LoggerSinkConfiguration loggerConfiguration,
+			IFormatProvider formatProvider = null)
+		{
+			return loggerConfiguration.Sink(new IikoSink(formatProvider));
+		}
+	}
+}
