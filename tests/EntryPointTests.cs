@@ -5,7 +5,6 @@ using Plugin.Extensions;
 using Resto.Front.Api;
 using Sentry;
 using Serilog;
-using Serilog.Events;
 using Xunit;
 
 // PluginContext, Serilog's Log and the Sentry SDK are global: every test is in this one class, so they
