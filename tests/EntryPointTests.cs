@@ -63,13 +63,13 @@ public sealed class EntryPointTests : ILog
 			logger.Verbose("verbose");
 			logger.Debug("debug");
 			logger.Warning("warning");
-			logger.Fatal("fatal");
+			logger.Fatal(new InvalidOperationException("crash"), "fatal");
 		}
 
 		Assert.Equal(new[]
 		{
 			"Error failed | boom", "Error failed", "Info info",
-			"Warn verbose", "Warn debug", "Warn warning", "Warn fatal"
+			"Warn verbose", "Warn debug", "Warn warning", "Error fatal | crash"
 		}, lines);
 	}
 

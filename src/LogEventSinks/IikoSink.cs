@@ -18,13 +18,13 @@ namespace Plugin.LogEventSinks
 		{
 			// Rendered once and reused by every branch below.
 			var message = logEvent.RenderMessage(_formatProvider);
-			if (logEvent.Level == LogEventLevel.Error && logEvent.Exception != null)
+			if (logEvent.Level >= LogEventLevel.Error && logEvent.Exception != null)
 			{
 				PluginContext.Log.Error(message, logEvent.Exception);
 				return;
 			}
 
-			if (logEvent.Level == LogEventLevel.Error)
+			if (logEvent.Level >= LogEventLevel.Error)
 			{
 				PluginContext.Log.Error(message);
 				return;
@@ -36,8 +36,7 @@ namespace Plugin.LogEventSinks
 				return;
 			}
 
-			// Every level other than Error and Information, including Verbose, Debug, Warning and
-			// Fatal, maps to Warn.
+			// Verbose, Debug and Warning map to Warn.
 			PluginContext.Log.Warn(message);
 		}
 	}
